@@ -356,10 +356,10 @@ namespace Melbebex
                         punt = punt + 600;
                     }
 
-                    // Picks the shape of the new piece; random.Next(0, 5) returns 0 to 4. The same
+                    // Picks the shape of the new piece; random.Next(0, 7) returns 0 to 6. The same
                     // value selects the spawn branch below and, on later frames, the matching
                     // movement branch, so next must not change until the piece lands.
-                    next = random.Next(0, 5);
+                    next = random.Next(0, 7);
 
                     if (next == 0)
                     {
