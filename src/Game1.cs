@@ -1573,7 +1573,7 @@ namespace Melbebex
                                                 o1 = false;
                                                 v2 = true;
                                             }
-                                            if (x == 1 && matrice[x + 1, y + 1].type == 0)
+                                            else if (x == 1 && matrice[x + 1, y + 1].type == 0)
                                             {
                                                 // At x 1 there is no column x - 2, so the row is
                                                 // built one column right. The cells become (1, y),
@@ -1789,7 +1789,7 @@ namespace Melbebex
                                                 v1 = true;
                                                 o2 = false;
                                             }
-                                            if (x == 0)
+                                            else if (x == 0 && matrice[x + 2, y + 1].type == 0 && matrice[x + 1, y + 2].type == 0)
                                             {
                                                 // At x 0 the row cannot start at x - 1, so it is
                                                 // built to the right. The cells become (0, y + 1),
