@@ -393,7 +393,7 @@ namespace Melbebex
                             for (int c = 0; c < 2; c++)
                                 for (int d = 0; d < 2; d++)
                                 {
-                                    if (matrice[x, y + 3].type != 0)
+                                    if (matrice[x + c, y + d].type != 0)
                                     {
                                         gameover = true;
                                     }
@@ -413,7 +413,7 @@ namespace Melbebex
                                 y = 0;
 
                                 // Scendo
-                                if (matrice[x + 1, y + 2].type == 0 && matrice[x, y + 2].type == 0)
+                                if (matrice[x, y].type == 0 && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 1].type == 0 && matrice[x + 1, y + 2].type == 0)
                                 {
                                     // ts cells are (x, y), (x, y + 1), (x + 1, y + 1) and (x + 1,
                                     // y + 2). At spawn that is columns 4 and 5, rows 0 to 2. The
@@ -437,7 +437,7 @@ namespace Melbebex
                                     y = 0;
 
                                     // Scendo
-                                    if (matrice[x + 1, y + 1].type == 0 && matrice[x, y + 2].type == 0)
+                                    if (matrice[x + 1, y].type == 0 && matrice[x + 1, y + 1].type == 0 && matrice[x, y + 1].type == 0 && matrice[x, y + 2].type == 0)
                                     {
                                         // tz cells are (x + 1, y), (x + 1, y + 1), (x, y + 1) and
                                         // (x, y + 2), the mirror of the ts layout.
@@ -709,7 +709,7 @@ namespace Melbebex
                         if (o1 == true)
                         {
                             // Giu
-                            if ((tastiera.IsKeyDown(Keys.Down) && y < 25 && matrice[x, y + 1].type == 0) || ms % level / 10 == 0)
+                            if ((tastiera.IsKeyDown(Keys.Down) && y < 25 && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 1].type == 0 && matrice[x + 2, y + 1].type == 0 && matrice[x + 3, y + 1].type == 0) || ms % level / 10 == 0)
                             {
                                 // Lying flat, each of the four cells moves down one row.
                                 for (int d = 0; d < 4; d++)
@@ -719,7 +719,7 @@ namespace Melbebex
                                     matrice[x + d, y + 1].type = 1;
                                     matrice[x + d, y + 1].texture = Content.Load<Texture2D>("" + matrice[x + d, y + 1].type);
                                 }
-                                if (matrice[x, y + 2].type != 0)
+                                if (matrice[x, y + 2].type != 0 || matrice[x + 1, y + 2].type != 0 || matrice[x + 2, y + 2].type != 0 || matrice[x + 3, y + 2].type != 0)
                                     down = true;
                                 else
                                     y++;
@@ -873,7 +873,7 @@ namespace Melbebex
                                 // Destra
                                 if (tastiera.IsKeyDown(Keys.Right) && tastiera2.IsKeyUp(Keys.Right))
                                 {
-                                    if (x < 8 && matrice[x + 2, y + 1].type == 0 && matrice[x + 2, y + 2].type == 0 && matrice[x + 2, y].type == 0)
+                                    if (x < 8 && matrice[x + 2, y + 1].type == 0 && matrice[x + 2, y + 2].type == 0 && matrice[x + 1, y].type == 0)
                                     {
                                         // Moving right, three cells move and (x + 1, y + 1) stays,
                                         // giving (x + 1, y), (x + 1, y + 1), (x + 2, y + 1) and (x
@@ -904,7 +904,7 @@ namespace Melbebex
                                 // Sinistra
                                 if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                 {
-                                    if (x > 0 && matrice[x - 1, y].type == 0 && matrice[x - 1, y + 1].type == 0 && matrice[x, y + 3].type == 0)
+                                    if (x > 0 && matrice[x - 1, y].type == 0 && matrice[x - 1, y + 1].type == 0 && matrice[x, y + 2].type == 0)
                                     {
                                         // Moving left, (x, y) goes to (x - 1, y), (x + 1, y + 1)
                                         // to (x - 1, y + 1) and (x + 1, y + 2) to (x, y + 2),
@@ -1042,7 +1042,7 @@ namespace Melbebex
                                     // Destra
                                     if (tastiera.IsKeyDown(Keys.Right) && tastiera2.IsKeyUp(Keys.Right))
                                     {
-                                        if ( x < 9)
+                                        if ( x < 9 && matrice[x + 1, y].type == 0 && matrice[x, y + 1].type == 0)
                                         {
                                             // Moving right in o1, (x + 1, y) and (x, y + 1) are
                                             // filled and (x - 1, y) and (x - 2, y + 1) are
@@ -1063,7 +1063,7 @@ namespace Melbebex
                                     // Sink
                                     if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                     {
-                                        if ( x > 2)
+                                        if ( x > 2 && matrice[x - 2, y].type == 0 && matrice[x - 3, y + 1].type == 0)
                                         {
                                             // Moving left, x > 2 keeps x - 3, the new lower-left
                                             // cell, at 0 or more: at x 3 it lands in column 0.
@@ -1149,7 +1149,7 @@ namespace Melbebex
                                     // Sink
                                     if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                     {
-                                        if (x > 0 && matrice[x - 1, y].type == 0 && matrice[x - 1, y + 1].type == 0 && matrice[x,y + 3].type == 0)
+                                        if (x > 0 && matrice[x, y].type == 0 && matrice[x - 1, y + 1].type == 0 && matrice[x - 1, y + 2].type == 0)
                                         {
                                             // Moving left, (x + 1, y) goes to (x, y), (x + 1, y +
                                             // 1) to (x - 1, y + 1) and (x, y + 2) to (x - 1, y +
@@ -1281,7 +1281,7 @@ namespace Melbebex
                                         // Sinistra
                                         if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                         {
-                                            if (x > 0)
+                                            if (x > 0 && matrice[x - 1, y].type == 0 && matrice[x, y + 1].type == 0)
                                             {
                                                 // Moving left in o1, (x - 1, y) and (x, y + 1) are
                                                 // filled and (x + 1, y) and (x + 2, y + 1) are
@@ -1302,7 +1302,7 @@ namespace Melbebex
                                         // Destra
                                         if (tastiera.IsKeyDown(Keys.Right) && tastiera2.IsKeyUp(Keys.Right))
                                         {
-                                            if (x < 7 )
+                                            if (x < 7 && matrice[x + 2, y].type == 0 && matrice[x + 3, y + 1].type == 0)
                                             {
                                                 // Moving right, x < 7 keeps x + 3, the new
                                                 // lower-right cell, at most 9.
