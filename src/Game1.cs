@@ -538,7 +538,7 @@ namespace Melbebex
                     {
                         // Giu
 
-                        if ((tastiera.IsKeyDown(Keys.Down) && y < 25 && matrice[x, y + 4].type == 0) || ms % level / 10 == 0)
+                        if (((tastiera.IsKeyDown(Keys.Down) && y < 25) || ms % level / 10 == 0) && matrice[x, y + 4].type == 0)
                         {
                             // The timed drop reads (ms % level) / 10 == 0, because % and / share
                             // precedence and group left to right, so it holds whenever ms % level
@@ -556,13 +556,17 @@ namespace Melbebex
                             matrice[x, y].texture = Content.Load<Texture2D>("" + matrice[x, y].type);
                             // After the move the piece covers rows y + 1 to y + 4, so row y + 5 is
                             // the cell just beneath it. If that cell is taken the piece has
-                            // landed; otherwise y follows the piece down. The Down key limit y <
+                            // landed. y follows the piece down either way, so the keys tested
+                            // after the fall act on the rows it now covers. The Down key limit y <
                             // 25 keeps y + 5 at most 29, the last row.
                             if (matrice[x, y + 5].type != 0)
                                 down = true;
-                            else
-                                y++;
+                            y++;
                         }
+                        // A timed drop, like Down, moves the piece only onto free cells. Where
+                        // they are taken, the piece has come to rest there and lands.
+                        else if (ms % level / 10 == 0)
+                            down = true;
 
                         // Destra
 
@@ -709,7 +713,7 @@ namespace Melbebex
                         if (o1 == true)
                         {
                             // Giu
-                            if ((tastiera.IsKeyDown(Keys.Down) && y < 25 && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 1].type == 0 && matrice[x + 2, y + 1].type == 0 && matrice[x + 3, y + 1].type == 0) || ms % level / 10 == 0)
+                            if (((tastiera.IsKeyDown(Keys.Down) && y < 26) || ms % level / 10 == 0) && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 1].type == 0 && matrice[x + 2, y + 1].type == 0 && matrice[x + 3, y + 1].type == 0)
                             {
                                 // Lying flat, each of the four cells moves down one row.
                                 for (int d = 0; d < 4; d++)
@@ -721,9 +725,10 @@ namespace Melbebex
                                 }
                                 if (matrice[x, y + 2].type != 0 || matrice[x + 1, y + 2].type != 0 || matrice[x + 2, y + 2].type != 0 || matrice[x + 3, y + 2].type != 0)
                                     down = true;
-                                else
-                                    y++;
+                                y++;
                             }
+                            else if (ms % level / 10 == 0)
+                                down = true;
 
                             // Destra
                             if (tastiera.IsKeyDown(Keys.Right) && tastiera2.IsKeyUp(Keys.Right))
@@ -817,7 +822,7 @@ namespace Melbebex
                             x = 8;
 
                         // Giu
-                        if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x, y + 2].type == 0 && matrice[x + 1, y + 2].type == 0) || ms % level / 10 == 0)
+                        if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x, y + 2].type == 0 && matrice[x + 1, y + 2].type == 0)
                         {
                             // Moving down, the top row jumps to y + 2, so a block on rows 5 and 6
                             // ends up on rows 6 and 7. The Down key limit y < 27 keeps y + 3,
@@ -833,9 +838,10 @@ namespace Melbebex
                             // The block lands if either cell under its new bottom row is taken.
                             if (matrice[x, y + 3].type != 0 || matrice[x + 1, y + 3].type != 0)
                                 down = true;
-                            else
-                                y++;
+                            y++;
                         }
+                        else if (ms % level / 10 == 0)
+                            down = true;
 
                         // Sinistra
 
@@ -932,7 +938,7 @@ namespace Melbebex
                                     x = 0;
 
                                 // Giu
-                                if ((tastiera.IsKeyDown(Keys.Down) && y < 26 && matrice[x, y + 2].type == 0 && matrice[x + 1, y+3].type == 0 ) || ms % level / 10 == 0)
+                                if (((tastiera.IsKeyDown(Keys.Down) && y < 26) || ms % level / 10 == 0) && matrice[x, y + 2].type == 0 && matrice[x + 1, y+3].type == 0)
                                 {
                                     // Moving down, each column's top cell jumps under its bottom:
                                     // (x, y) to (x, y + 2) and (x + 1, y + 1) to (x + 1, y + 3).
@@ -952,9 +958,10 @@ namespace Melbebex
                                     // or (x + 1, y + 4), is taken.
                                     if (matrice[x, y + 3].type != 0 || matrice[x + 1, y + 4].type != 0)
                                         down = true;
-                                    else
-                                        y++;
+                                    y++;
                                 }
+                                else if (ms % level / 10 == 0)
+                                    down = true;
 
                                 // Ruotazione 
                                 if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up))
@@ -1013,7 +1020,7 @@ namespace Melbebex
                                 if (o1 == true)
                                 {
                                     // Giu
-                                    if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x, y + 1].type == 0 && matrice[x - 1, y + 2].type == 0 && matrice[x - 2, y + 2].type == 0) || ms % level / 10 == 0)
+                                    if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x, y + 1].type == 0 && matrice[x - 1, y + 2].type == 0 && matrice[x - 2, y + 2].type == 0)
                                     {
                                         // Moving down in o1, three cells move and (x - 1, y + 1)
                                         // stays, giving (x, y + 1), (x - 1, y + 1), (x - 1, y + 2)
@@ -1035,9 +1042,10 @@ namespace Melbebex
                                         // cells: (x, y + 2), (x - 1, y + 3) or (x - 2, y + 3).
                                         if (matrice[x, y + 2].type != 0 || matrice[x-1,y+3].type != 0 || matrice[x-2,y+3].type != 0)
                                             down = true;
-                                        else
-                                            y++;
+                                        y++;
                                     }
+                                    else if (ms % level / 10 == 0)
+                                        down = true;
                             
                                     // Destra
                                     if (tastiera.IsKeyDown(Keys.Right) && tastiera2.IsKeyUp(Keys.Right))
@@ -1178,7 +1186,7 @@ namespace Melbebex
 
 
                                     // Giu
-                                    if ((tastiera.IsKeyDown(Keys.Down) && y < 26 && matrice[x + 1, y + 2].type == 0 && matrice[x, y + 3].type == 0) || ms % level / 10 == 0)
+                                    if (((tastiera.IsKeyDown(Keys.Down) && y < 26) || ms % level / 10 == 0) && matrice[x + 1, y + 2].type == 0 && matrice[x, y + 3].type == 0)
                                     {
                                         // Moving down, each column's top cell jumps under its
                                         // bottom: (x + 1, y) to (x + 1, y + 2) and (x, y + 1) to
@@ -1198,9 +1206,10 @@ namespace Melbebex
                                         // y + 3) or (x, y + 4), is taken.
                                         if (matrice[x + 1, y + 3].type != 0 || matrice[x, y + 4].type != 0)
                                             down = true;
-                                        else
-                                            y++;
+                                        y++;
                                     }
+                                    else if (ms % level / 10 == 0)
+                                        down = true;
 
                                     // Ruotazione
                                     if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up))
@@ -1251,7 +1260,7 @@ namespace Melbebex
                                     if (o1 == true)
                                     {
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 2].type == 0 && matrice[x+2,y+2].type==0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x, y + 1].type == 0 && matrice[x + 1, y + 2].type == 0 && matrice[x+2,y+2].type==0)
                                         {
                                             // Moving down in o1, (x + 1, y + 1) stays and the
                                             // other three cells move, giving (x, y + 1), (x + 1, y
@@ -1274,9 +1283,10 @@ namespace Melbebex
                                             // y + 3).
                                             if (matrice[x, y + 2].type != 0 || matrice[x + 1, y + 3].type != 0 || matrice[x+2,y+3].type !=0)
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
 
                                         // Sinistra
                                         if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
@@ -1405,7 +1415,7 @@ namespace Melbebex
                                             x = 0;
 
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x+1,y+2].type == 0 && matrice[x, y+1].type == 0 && matrice[x+2,y+1].type == 0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x+1,y+2].type == 0 && matrice[x, y+1].type == 0 && matrice[x+2,y+1].type == 0)
                                         {
                                             // Moving down, both ends of the bar drop one row and
                                             // its middle jumps to the new stem at (x + 1, y + 2).
@@ -1432,9 +1442,10 @@ namespace Melbebex
                                             // 2, y + 2).
                                             if (matrice[x + 1, y + 3].type != 0 || matrice[x, y + 2].type != 0 || matrice[x+2,y+2].type != 0)
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
 
                                         // Ruotazione
                                         if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up) && ms - ms1 > 500 && ms % level / 10 != 0)
@@ -1526,11 +1537,11 @@ namespace Melbebex
                                         }
 
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 23 && matrice[x, y + 3].type == 0 && matrice[x - 1, y + 2].type == 0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 24) || ms % level / 10 == 0) && matrice[x, y + 3].type == 0 && matrice[x - 1, y + 2].type == 0)
                                         {
                                             // Moving down, (x, y) jumps to (x, y + 3) and the side
                                             // cell moves from (x - 1, y + 1) to (x - 1, y + 2).
-                                            // The Down key limit y < 23 keeps y + 4 at most 26.
+                                            // The Down key limit y < 24 keeps y + 4 at most 27.
                                             temp = matrice[x, y];
                                             matrice[x, y + 3].type = temp.type;
                                             matrice[x, y + 3].texture = Content.Load<Texture2D>("" + matrice[x, y + 3].type);
@@ -1544,9 +1555,10 @@ namespace Melbebex
                                             // (x, y + 4), or under the side cell, (x - 1, y + 3).
                                             if (matrice[x, y + 4].type != 0 || matrice[x - 1, y + 3].type != 0)
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
 
                                         // Ruotazione
                                         if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up) && ms - ms1 > 500 && ms % level / 10 != 0)
@@ -1646,7 +1658,7 @@ namespace Melbebex
                                             x = 0;
 
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x,y+1].type == 0 && matrice[x+1,y+1].type == 0 && matrice[x+2,y+1].type == 0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x,y+1].type == 0 && matrice[x+1,y+1].type == 0 && matrice[x+2,y+1].type == 0)
                                         {
                                             // Moving down, the row moves to y + 1 and (x + 1, y)
                                             // stays behind as the new top cell.
@@ -1666,9 +1678,10 @@ namespace Melbebex
                                             // the row at y + 2.
                                             if (matrice[x, y + 2].type != 0 || matrice[x + 1, y + 2].type != 0 || matrice[x+2,y+2].type != 0)
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
 
                                         // Ruotazione
                                         if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up) && ms - ms1 > 500 && ms % level / 10 != 0)
@@ -1746,11 +1759,11 @@ namespace Melbebex
                                         }
 
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 23 && matrice[x, y + 3].type == 0 && matrice[x+1,y+2].type == 0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 24) || ms % level / 10 == 0) && matrice[x, y + 3].type == 0 && matrice[x+1,y+2].type == 0)
                                         {
                                             // Moving down, (x, y) jumps to (x, y + 3) and the side
                                             // cell moves to (x + 1, y + 2). The Down key limit y <
-                                            // 23 keeps y + 4 at most 26.
+                                            // 24 keeps y + 4 at most 27.
                                             temp = matrice[x, y];
                                             matrice[x, y + 3].type = temp.type;
                                             matrice[x, y + 3].texture = Content.Load<Texture2D>("" + matrice[x, y + 3].type);
@@ -1764,9 +1777,10 @@ namespace Melbebex
                                             // (x, y + 4), or under the side cell, (x + 1, y + 3).
                                             if (matrice[x, y + 4].type != 0 || matrice[x + 1, y + 3].type != 0 )
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
 
                                         // Ruotazione
                                         if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up) && ms - ms1 > 500 && ms % level / 10 != 0 && y < 26)
@@ -1869,7 +1883,7 @@ namespace Melbebex
                                             x = 0;
 
                                         // Giu
-                                        if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x, y + 2].type == 0 && matrice[x+1,y+2].type == 0 && matrice[x+2,y+2].type==0) || ms % level / 10 == 0)
+                                        if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x, y + 2].type == 0 && matrice[x+1,y+2].type == 0 && matrice[x+2,y+2].type==0)
                                         {
                                             // Moving down, the two left cells of the row drop one
                                             // row each, and (x + 2, y) jumps to (x + 2, y + 2). (x
@@ -1894,9 +1908,10 @@ namespace Melbebex
                                             // the new row at y + 3.
                                             if (matrice[x +1, y + 3].type != 0 || matrice[x, y + 3].type != 0 || matrice[x+2,y+3].type != 0)
                                                 down = true;
-                                            else
-                                                y++;
+                                            y++;
                                         }
+                                        else if (ms % level / 10 == 0)
+                                            down = true;
                                     }
                                     else
                                     {
@@ -1956,7 +1971,7 @@ namespace Melbebex
                                                 x = 0;
 
                                             // Giu
-                                            if ((tastiera.IsKeyDown(Keys.Down) && y < 27 && matrice[x, y + 2].type == 0 && matrice[x + 1, y + 2].type == 0 && matrice[x + 2, y + 2].type == 0) || ms % level / 10 == 0)
+                                            if (((tastiera.IsKeyDown(Keys.Down) && y < 27) || ms % level / 10 == 0) && matrice[x, y + 2].type == 0 && matrice[x + 1, y + 2].type == 0 && matrice[x + 2, y + 2].type == 0)
                                             {
                                                 // Moving down, (x, y) jumps to (x, y + 2) and (x, y
                                                 // + 1) stays as the new top cell; the other two row
@@ -1980,9 +1995,10 @@ namespace Melbebex
                                                 // the new row at y + 3.
                                                 if (matrice[x + 1, y + 3].type != 0 || matrice[x, y + 3].type != 0 || matrice[x + 2, y + 3].type != 0)
                                                     down = true;
-                                                else
-                                                    y++;
+                                                y++;
                                             }
+                                            else if (ms % level / 10 == 0)
+                                                down = true;
                                         }
                                     }
                                 }
