@@ -274,17 +274,14 @@ namespace Melbebex.Tests
 
         static Color[] Disegna(Partita p, Oggetto o)
         {
-            var bersaglio = new RenderTarget2D(p.Gioco.GraphicsDevice, 200, 200);
-            var sprite = new SpriteBatch(p.Gioco.GraphicsDevice);
-            p.Gioco.GraphicsDevice.SetRenderTarget(bersaglio);
-            p.Gioco.GraphicsDevice.Clear(Color.Black);
-            sprite.Begin();
-            o.disegna(sprite);
-            sprite.End();
-            p.Gioco.GraphicsDevice.SetRenderTarget(null);
-            var pixel = new Color[200 * 200];
-            bersaglio.GetData(pixel);
-            return pixel;
+            using (var sprite = new SpriteBatch(p.Gioco.GraphicsDevice))
+                return p.Schermo(() =>
+                {
+                    p.Gioco.GraphicsDevice.Clear(Color.Black);
+                    sprite.Begin();
+                    o.disegna(sprite);
+                    sprite.End();
+                });
         }
 
         [Fact]
@@ -294,7 +291,7 @@ namespace Melbebex.Tests
             {
                 var o = new Oggetto { texture = p.Gioco.Content.Load<Texture2D>("2"), posizione = new Vector2(100, 100) };
                 Color giallo = p.Tinta("2");
-                Func<Color[], int, int, bool> giallo_a = (s, x, y) => Simile(giallo, s[y * 200 + x]);
+                Func<Color[], int, int, bool> giallo_a = (s, x, y) => Simile(giallo, Pixel(s, x, y));
                 Color[] schermo = Disegna(p, o);
                 Assert.True(giallo_a(schermo, 105, 105) && giallo_a(schermo, 119, 119) && !giallo_a(schermo, 95, 95));
                 o.origine = new Vector2(10, 10);
@@ -306,7 +303,7 @@ namespace Melbebex.Tests
                 Assert.True(giallo_a(schermo, 95, 95) && !giallo_a(schermo, 105, 105));
                 o.inc = 0;
                 o.colore = Color.Red;
-                Assert.True(Simile(new Color(230, 0, 0), Disegna(p, o)[105 * 200 + 105]));
+                Assert.True(Simile(new Color(230, 0, 0), Pixel(Disegna(p, o), 105, 105)));
             }
 
             var q = new Oggetto();

@@ -127,12 +127,18 @@ namespace Melbebex.Tests
             return string.Join(" ", celle);
         }
 
-        /// <summary>Draws a frame, into a target of the back buffer's size, as the player would see it.</summary>
-        public Color[] Schermo()
+        /// <summary>
+        /// Draws a frame of the game, or what disegna draws, into a target of the back buffer's
+        /// size, and returns it as the player would see it.
+        /// </summary>
+        public Color[] Schermo(Action disegna = null)
         {
             var schermo = new RenderTarget2D(Gioco.GraphicsDevice, Gioco.GraphicsDevice.PresentationParameters.BackBufferWidth, Gioco.GraphicsDevice.PresentationParameters.BackBufferHeight);
             Gioco.GraphicsDevice.SetRenderTarget(schermo);
-            Chiama("Draw", new GameTime());
+            if (disegna == null)
+                Chiama("Draw", new GameTime());
+            else
+                disegna();
             Gioco.GraphicsDevice.SetRenderTarget(null);
             var pixel = new Color[schermo.Width * schermo.Height];
             schermo.GetData(pixel);
