@@ -5,6 +5,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 // Each test opens its own window and GL context; one at a time.
@@ -184,6 +185,9 @@ namespace Melbebex.Tests
         public void Dispose()
         {
             tasti.Clear();
+            // The short looping song can be restarted while the game disposes it; stopping it first
+            // keeps its playing source out of the pool that the next game's song takes from.
+            MediaPlayer.Stop();
             Gioco.Dispose();
             // Dispose leaves this game's GL context in a static list that the next game loop
             // deletes; by then SDL has shut down and the context is gone, so deleting it crashes.
