@@ -318,10 +318,10 @@ namespace Melbebex
                             // the rows that move into d and above have already been checked. The
                             // scan can therefore go straight on to d + 1 and still catch several
                             // full rows in one pass.
-                            for (int e = d; e > 1; e--)
+                            for (int e = d; e >= 0; e--)
                                 for (int a = 0; a < 10; a++)
                                 {
-                                    matrice[a, e].type = matrice[a, e - 1].type;
+                                    matrice[a, e].type = e > 0 ? matrice[a, e - 1].type : 0;
                                     matrice[a, e].texture = Content.Load<Texture2D>("" + matrice[a, e].type);
                                 }
                             punt = punt + 100;
