@@ -21,8 +21,8 @@ namespace Melbebex
         const int w = 1024, h = 728;
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
-        SpriteFont font, font1 = null;
-        SpriteFont font2 = null;
+        SpriteFont font1, font2 = null;
+        SpriteFont font = null;
         Song tetris = null;
 
         bool gameover = false;
@@ -178,9 +178,9 @@ namespace Melbebex
 
             // The sprite batch needs GraphicsDevice, which is ready by the time LoadContent runs.
             spriteBatch = new SpriteBatch(GraphicsDevice);
-            font = Content.Load<SpriteFont>("Font1");
-            font1 = Content.Load<SpriteFont>("Font2");
-            font2 = Content.Load<SpriteFont>("Font");
+            font1 = Content.Load<SpriteFont>("Font1");
+            font2 = Content.Load<SpriteFont>("Font2");
+            font = Content.Load<SpriteFont>("Font");
             sfondo.texture = Content.Load<Texture2D>("s1");
             sfondo.origine = new Vector2(500, 60);
 
@@ -2067,16 +2067,16 @@ namespace Melbebex
                 go.disegna(spriteBatch);
 
             
-            spriteBatch.DrawString(font, "Punteggio: " + punt,new Vector2(15,280),Color.Cyan);
-            spriteBatch.DrawString(font1, "Livello: " + n_l, new Vector2(15,250), Color.Cyan);
-            spriteBatch.DrawString(font1, "Linee rimaste: " + line_u, new Vector2(650, 250), Color.GreenYellow);
-            spriteBatch.DrawString(font, "Linee elimanate: " + line_t, new Vector2(650, 280), Color.GreenYellow);
-            spriteBatch.DrawString(font2, "Premi R per riniziare", new Vector2(650, 5), Color.Yellow);
-            spriteBatch.DrawString(font2, "Premi INVIO per uscire", new Vector2(650, 35), Color.Yellow);
-            spriteBatch.DrawString(font2, "Premi ^(UP) per ruotare", new Vector2(650, 65), Color.Yellow);
-            spriteBatch.DrawString(font2, "Premi ->(RIGHT) per spostarsi a destra", new Vector2(10, 5), Color.Yellow);
-            spriteBatch.DrawString(font2, "Premi <-(LEFT) per spostarsi a sinistra", new Vector2(10, 35), Color.Yellow);
-            spriteBatch.DrawString(font2, "Premi DOWN per spostarsi in basso piu' velocemente", new Vector2(10, 65), Color.Yellow);
+            spriteBatch.DrawString(font1, "Punteggio: " + punt,new Vector2(15,280),Color.Cyan);
+            spriteBatch.DrawString(font2, "Livello: " + n_l, new Vector2(15,250), Color.Cyan);
+            spriteBatch.DrawString(font2, "Linee rimaste: " + line_u, new Vector2(650, 250), Color.GreenYellow);
+            spriteBatch.DrawString(font1, "Linee elimanate: " + line_t, new Vector2(650, 280), Color.GreenYellow);
+            spriteBatch.DrawString(font, "Premi R per riniziare", new Vector2(650, 5), Color.Yellow);
+            spriteBatch.DrawString(font, "Premi INVIO per uscire", new Vector2(650, 35), Color.Yellow);
+            spriteBatch.DrawString(font, "Premi ^(UP) per ruotare", new Vector2(650, 65), Color.Yellow);
+            spriteBatch.DrawString(font, "Premi ->(RIGHT) per spostarsi a destra", new Vector2(10, 5), Color.Yellow);
+            spriteBatch.DrawString(font, "Premi <-(LEFT) per spostarsi a sinistra", new Vector2(10, 35), Color.Yellow);
+            spriteBatch.DrawString(font, "Premi DOWN per spostarsi in basso piu' velocemente", new Vector2(10, 65), Color.Yellow);
             spriteBatch.End();
             base.Draw(gameTime);
         }
