@@ -89,7 +89,7 @@ namespace Melbebex
         /// <summary>
         /// Count of Draw calls, used to time the four-row bonus image.
         /// </summary>
-        int c = 0;
+        int disegni = 0;
 
         public Game1()
         {
@@ -2043,10 +2043,10 @@ namespace Melbebex
             GraphicsDevice.Clear(Color.CornflowerBlue);
             spriteBatch.Begin();
             sfondo.disegna(spriteBatch);
-            // c counts every Draw call, not only those while tt is showing, and goes back to 0
+            // disegni counts every Draw call, not only those while tt is showing, and goes back to 0
             // only when tt hides. The image therefore disappears at the next multiple of 120,
             // between 1 and 120 draws after it appeared.
-            c++;
+            disegni++;
             for (int a = 0; a < 10; a++)
                 for (int b = 0; b < 30; b++)
                 {
@@ -2056,10 +2056,10 @@ namespace Melbebex
             if (tt.vivo == true)
             {
                 tt.disegna(spriteBatch);
-                if (c % 120 == 0)
+                if (disegni % 120 == 0)
                 {
                     tt.vivo = false;
-                    c = 0;
+                    disegni = 0;
                 }
             }
 
