@@ -1068,7 +1068,7 @@ namespace Melbebex
                                         }
                                     }
 
-                                    // Sink
+                                    // Sinistra
                                     if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                     {
                                         if ( x > 2 && matrice[x - 2, y].type == 0 && matrice[x - 3, y + 1].type == 0)
@@ -1154,7 +1154,7 @@ namespace Melbebex
                                     if (x == 9)
                                         x = 8;
 
-                                    // Sink
+                                    // Sinistra
                                     if (tastiera.IsKeyDown(Keys.Left) && tastiera2.IsKeyUp(Keys.Left))
                                     {
                                         if (x > 0 && matrice[x, y].type == 0 && matrice[x - 1, y + 1].type == 0 && matrice[x - 1, y + 2].type == 0)
