@@ -230,11 +230,10 @@ namespace Melbebex
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Update(GameTime gameTime)
         {
-            TimeSpan tempoTotale = gameTime.TotalGameTime;
             // Whole milliseconds since the game started. Gravity tests ms % level, the floor
             // refill ms % 3500 and the game-over shuffle ms % 100, so each of these fires only on
             // Updates whose ms gives the right remainder.
-            int ms = (int)tempoTotale.TotalMilliseconds;
+            int ms = (int)gameTime.TotalGameTime.TotalMilliseconds;
             // Reset to 0 on every Update; the turn tests of the t_t piece depend on that.
             int ms1 = 0;
 
