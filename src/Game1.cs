@@ -616,7 +616,7 @@ namespace Melbebex
                         if (tastiera.IsKeyDown(Keys.Up) && tastiera2.IsKeyUp(Keys.Up))
                         {
                             //    ruoto dritto  -----              
-                            if (x >= 0 && x <= 6 && matrice[x + 1, y].type == 0 && matrice[x + 2, y].type == 0 && matrice[x + 3, y].type == 0)
+                            if (x <= 6 && matrice[x + 1, y].type == 0 && matrice[x + 2, y].type == 0 && matrice[x + 3, y].type == 0)
                             {
                                 // Turns about the top cell: rows y + 1 to y + 3 of column x are
                                 // emptied and columns x + 1 to x + 3 of row y are filled. From x
